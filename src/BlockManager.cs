@@ -126,7 +126,7 @@ public class BlockManager {
 		yield return 1;
 		for(int i = 0; i <= Instance.maxLevelThisRun; ++i){
 			// Hack - Safehouse gets extra reset
-			SafeHouse.Reset();
+			SafeHouse.Reset(null);
 
 			// Refills only the levels reached in this run, up to blocksPerLevel blocks each.
 			while(Instance.Blocks[i].Count < Instance.blocksPerLevel){				

@@ -26,7 +26,7 @@ public class TutorialMarket : MonoBehaviour {
         this.crystals.text = CharacterScript.Instance.crystals.ToString();
 
         // Marked as seen on start, so closing early still counts.
-        StorageSystem.SetOption((name.Contains("Boost") ? StorageSystem.Key.tutorialBoost : StorageSystem.Key.tutorialMarket), true);
+        StorageSystem.SetOption((name.Contains("Boost") ? StorageSystem.Key.tutorialMarketBoost : StorageSystem.Key.tutorialMarket), true);
     }
 
     private void Update() {

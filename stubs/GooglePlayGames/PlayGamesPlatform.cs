@@ -1,0 +1,116 @@
+// Stand-in for the sign-in and achievements plugin (GooglePlayGames): a local stand-in player
+// signs in; achievement progress and reported scores are kept in memory and printed.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames
+{
+	public class PlayGamesPlatform : ISocialPlatform, ILocalUser
+	{
+		public static readonly PlayGamesPlatform Instance = new PlayGamesPlatform();
+
+		bool signedIn;
+		readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
+		readonly Dictionary<string, int> increments = new Dictionary<string, int>();
+		readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+
+		public static PlayGamesPlatform Activate()
+		{
+			Social.Active = Instance;
+			return Instance;
+		}
+
+		public ILocalUser localUser { get { return this; } }
+		public bool authenticated { get { return signedIn; } }
+		public bool IsAuthenticated() { return signedIn; }
+
+		public void Authenticate(Action<bool> callback)
+		{
+			signedIn = true;
+			Debug.Log("[PlayGames] signed in as the local player");
+			callback(true);
+		}
+
+		/// <summary>Progress 0 reveals, 100 unlocks; progress never goes back.</summary>
+		public void ReportProgress(string id, double progress, Action<bool> callback)
+		{
+			double old;
+			achievements.TryGetValue(id, out old);
+			achievements[id] = Math.Max(old, progress);
+			Debug.Log("[PlayGames] achievement " + id + (progress >= 100 ? " unlocked" : " revealed"));
+			callback(signedIn);
+		}
+
+		public void IncrementAchievement(string id, int steps, Action<bool> callback)
+		{
+			int n;
+			increments.TryGetValue(id, out n);
+			increments[id] = n + steps;
+			Debug.Log("[PlayGames] achievement " + id + " incremented to " + increments[id]);
+			callback(signedIn);
+		}
+
+		public void ReportScore(long score, string board, Action<bool> callback)
+		{
+			if (!signedIn) { callback(false); return; }
+			scores[board] = score;
+			Debug.Log("[PlayGames] score " + score + " reported to " + board);
+			callback(true);
+		}
+
+		public double Progress(string id) { double p; return achievements.TryGetValue(id, out p) ? p : -1; }
+		public int Steps(string id) { int n; return increments.TryGetValue(id, out n) ? n : 0; }
+		public long Score(string board) { long s; return scores.TryGetValue(board, out s) ? s : 0; }
+
+		public void ShowAchievementsUI()
+		{
+			Debug.Log("[PlayGames] achievements:");
+			foreach (string id in achievements.Keys.Union(increments.Keys))
+				Debug.Log("  " + id + ": " + (Progress(id) >= 100 ? "unlocked" : Progress(id) >= 0 ? "revealed" : "hidden") + (increments.ContainsKey(id) ? ", " + increments[id] + " steps" : ""));
+		}
+
+		public void ShowLeaderboardUI(string board)
+		{
+			Debug.Log("[PlayGames] leaderboard " + board + ": " + (scores.ContainsKey(board) ? "best " + scores[board] : "no score"));
+		}
+	}
+}
+
+namespace GooglePlayGames.BasicApi
+{
+	public enum ResponseStatus { Success = 1, SuccessWithStale = 2, LicenseCheckFailed = -1, InternalError = -2, NotAuthorized = -3, VersionUpdateRequired = -4, Timeout = -5 }
+}
+
+namespace GooglePlayGames.BasicApi.Events
+{
+	public interface IEvent
+	{
+		string Id { get; }
+		ulong CurrentCount { get; }
+	}
+}
+
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+	public class Invitation
+	{
+		public string InvitationId;
+	}
+
+	public class TurnBasedMatch
+	{
+		public string MatchId;
+	}
+}
+
+namespace GooglePlayGames.BasicApi.Nearby
+{
+	public struct EndpointDetails
+	{
+		public string EndpointId;
+		public string Name;
+	}
+}
