@@ -12,6 +12,8 @@ namespace Host
 	public class Program
 	{
 		readonly Dictionary<string, int> holds = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+		/// <summary>Touches under way: position, frames done, frames held.</summary>
+		readonly List<Tuple<Vector3, int[]>> fingers = new List<Tuple<Vector3, int[]>>();
 
 		public static void Main(string[] args)
 		{
@@ -40,11 +42,11 @@ namespace Host
 			switch (w[0])
 			{
 				case "wait": Wait(Count(w, 1, 1)); break;
-				case "press": Frame(new[] { w[1] }); break;
+				case "press": Frame(new[] { w[1] }); Frame(); break;
 				case "hold": holds[w[1]] = Count(w, 2, 1); break;
 				case "click": Click(w[1]); break;
 				case "tap": Tap(w[1]); break;
-				case "touch": TouchAt(Fraction(w[1]), Fraction(w[2]), Count(w, 3, 1)); break;
+				case "touch": fingers.Add(Tuple.Create(new Vector3(Fraction(w[1]) * Screen.width, Fraction(w[2]) * Screen.height), new[] { 0, Count(w, 3, 1) })); break;
 				case "focus": Engine.Broadcast("OnApplicationFocus", w.Length > 1 && w[1] == "on"); Frame(); break;
 				case "show": Show(); break;
 				default: Console.WriteLine("unknown command: " + w[0]); break;
@@ -61,8 +63,13 @@ namespace Host
 		{
 			List<string> down = holds.Where(h => h.Value > 0).Select(h => h.Key).Concat(pressed ?? new string[0]).ToList();
 			float axis = (down.Contains("Right", StringComparer.OrdinalIgnoreCase) ? 1 : 0) - (down.Contains("Left", StringComparer.OrdinalIgnoreCase) ? 1 : 0);
-			Input.SetFrame(down, mouse, mousePos, touches ?? new Touch[0], axis);
+			List<Touch> all = (touches ?? new Touch[0]).ToList();
+			foreach (var f in fingers)
+				all.Add(new Touch { position = f.Item1, phase = f.Item2[0] == 0 ? TouchPhase.Began : f.Item2[0] >= f.Item2[1] ? TouchPhase.Ended : TouchPhase.Stationary });
+			Input.SetFrame(down, mouse, mousePos, all.ToArray(), axis);
 			foreach (string key in holds.Keys.ToList()) holds[key]--;
+			foreach (var f in fingers) f.Item2[0]++;
+			fingers.RemoveAll(f => f.Item2[0] > f.Item2[1]);
 			Engine.Step();
 		}
 
@@ -97,13 +104,6 @@ namespace Host
 			bool phone = TouchInput.IsMobile;
 			Frame(null, true, p, phone ? new[] { new Touch { position = p, phase = TouchPhase.Began } } : null);
 			Frame(null, false, p, phone ? new[] { new Touch { position = p, phase = TouchPhase.Ended } } : null);
-		}
-
-		void TouchAt(float x, float y, int frames)
-		{
-			Vector3 p = new Vector3(x * Screen.width, y * Screen.height);
-			for (int i = 0; i < frames; i++) Frame(null, false, p, new[] { new Touch { position = p, phase = i == 0 ? TouchPhase.Began : TouchPhase.Stationary } });
-			Frame(null, false, p, new[] { new Touch { position = p, phase = TouchPhase.Ended } });
 		}
 
 		public void Show()

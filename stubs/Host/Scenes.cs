@@ -70,13 +70,13 @@ namespace Host
 			stars.stars = new System.Collections.Generic.List<GameObject>();
 			for (int i = 0; i < 5; i++) stars.stars.Add(Make.Image("Star" + i, stars.transform, -120 + 60 * i, 0, 50, 50, "Sprites/UI/star").gameObject);
 			bar.starDisplay = stars.gameObject;
-			bar.loginButton = Make.Button("Login", bar.transform, 300, 0, null, "LOGIN");
+			bar.loginButton = Make.Button("Login", bar.transform, 120, 0, null, "LOGIN");
 			bar.loginButton.onClick.AddPersistentListener(bar, "ButtonLogin");
-			bar.achievButton = Make.Button("Achievements", bar.transform, 300, 0, null, "ACHIEVEMENTS").gameObject;
+			bar.achievButton = Make.Button("Achievements", bar.transform, 120, 0, null, "ACHIEVEMENTS").gameObject;
 			bar.achievButton.GetComponent<Button>().onClick.AddPersistentListener(bar, "ButtonAchievement");
-			bar.rankButton = Make.Button("Leaderboard", bar.transform, 420, 0, null, "LEADERBOARD").gameObject;
+			bar.rankButton = Make.Button("Leaderboard", bar.transform, 370, 0, null, "LEADERBOARD").gameObject;
 			bar.rankButton.GetComponent<Button>().onClick.AddPersistentListener(bar, "ButtonRaking");
-			Button config = Make.Button("Config", bar.transform, 560, 0, null, "CONFIG");
+			Button config = Make.Button("Config", bar.transform, 620, 0, null, "CONFIG");
 			config.onClick.AddPersistentListener(bar, "ButtonConfig");
 			config.onClick.AddPersistentListener(settings.gameObject, "SetActive", true);
 
@@ -105,7 +105,7 @@ namespace Host
 			{
 				Button b = Make.Button(ids[i], root.transform, 0, 150 - 80 * i, ids[i] + "Text", "");
 				b.onClick.AddPersistentListener(p, "ButtonCliked", ids[i]);
-				texts[i] = b.GetComponentInChildren<Text>();
+				texts[i] = b.transform.GetChild(0).GetComponent<Text>();
 			}
 			p.bgmText = texts[0];
 			p.sfxText = texts[1];
@@ -115,7 +115,7 @@ namespace Host
 			timerDisabled.interactable = false;
 			Make.Label("UnlockOnFinish", timerDisabled.transform, 0, -30);
 			p.runTimerDisabledButton = timerDisabled.gameObject;
-			p.runTimerDisabledText = timerDisabled.GetComponentInChildren<Text>();
+			p.runTimerDisabledText = timerDisabled.transform.GetChild(0).GetComponent<Text>();
 			Make.Button("OK", root.transform, 0, -220, null, "OK").onClick.AddPersistentListener(p, "ButtonCliked", "OK");
 
 			p.sideMenu = Make.UI("SideMenu", root.transform, -450, 0, 260, 400);
