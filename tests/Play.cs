@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -9,13 +11,16 @@ using Xunit;
 /// <summary>A new start of the game with its own PlayerPrefs file, driven by typed commands.</summary>
 public sealed class Play : IDisposable
 {
-	public readonly string Prefs = Path.GetTempFileName();
+	public readonly string Prefs;
 	public Program Host;
 
-	public Play(bool phone = false, bool keepPrefs = false, string prefs = null)
+	public Play(bool phone = false, string prefs = null)
 	{
-		if (prefs != null) Prefs = prefs;
-		else File.WriteAllText(Prefs, "");
+		Prefs = prefs ?? Path.GetTempFileName();
+		// a fresh process: the game's statics as they start, an English machine, a fixed draw
+		TutorialPlay.IsActive = GameManager.isDebug = GameManager.LostFocusByAd = false;
+		typeof(SafeHouse).GetField("LastDestroyed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
+		CultureInfo.CurrentUICulture = new CultureInfo("en-US");
 		UnityEngine.Random.seed = 7;
 		Host = new Program(phone, Prefs);
 		Engine.Errors = 0;
@@ -40,6 +45,8 @@ public sealed class Play : IDisposable
 	}
 
 	public static GameObject Find(string name) { return GameObject.Find(name); }
+
+	public static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
 
 	public void Dispose() { File.Delete(Prefs); }
 }

@@ -14,18 +14,18 @@ public class Scratch
 	{
 		var old = Console.Out; Console.SetOut(log);
 		try {
-		using (Play game = new Play(true).ToStart())
+		using (Play game = new Play().ToClimb())
 		{
-			game.Run("click NewGame", "wait 120");
-			for (int i = 0; i < 4; i++) game.Run("touch 0.5 0.5", "wait 62");
 			CharacterScript c = CharacterScript.Instance;
-			P("tut " + TutorialPlay.IsActive + " pos " + c.transform.position + " touch " + GameManager.Instance.touch.activeInHierarchy);
-			game.Run("touch 0.3 0.2 120", "wait 30", "touch 0.8 0.2 20", "wait 90");
-			P("pos " + c.transform.position);
-			game.Run("touch 0.05 0.2 60", "wait 61");
-			P("pos " + c.transform.position);
-			game.Run("touch 0.9 0.9", "wait 2");
-			P("ts " + Time.timeScale);
+			BlockManager bm = BlockManager.Instance;
+			bm.blocksCount = 21;
+			c.transform.position = bm.block1.GameObject.transform.position + new Vector3(9, -5);
+			game.Run("wait 60");
+			P("b1 " + bm.block1.GameObject.name + " " + bm.block1.GameObject.transform.position + " pos " + c.transform.position);
+			c.transform.position = bm.block1.GameObject.transform.position + new Vector3(8, -5);
+			game.Run("hold Right 200", "wait 200", "show");
+			P("over " + c.gameOver + " pos " + c.transform.position + " rank " + PlayerPrefs.GetFloat("rankTime") + " completes " + StorageSystem.GetOption(StorageSystem.Key.nCompletes));
+			game.Run("click EndingMenu", "wait 5", "show");
 			P("errors " + Engine.Errors);
 		}
 		} finally { Console.SetOut(old); }
