@@ -39,6 +39,12 @@ namespace Host
 			int hash = line.IndexOf('#');
 			string[] w = (hash >= 0 ? line.Substring(0, hash) : line).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0) return;
+			try { Run(w); }
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is OverflowException) { Console.WriteLine("bad command: " + line); }
+		}
+
+		void Run(string[] w)
+		{
 			switch (w[0])
 			{
 				case "wait": Wait(Count(w, 1, 1)); break;

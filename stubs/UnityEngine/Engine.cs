@@ -106,7 +106,7 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Report(e.InnerException); }
 		}
 
-		static void Report(Exception e)
+		internal static void Report(Exception e)
 		{
 			Errors++;
 			Console.WriteLine("[Exception] " + e);

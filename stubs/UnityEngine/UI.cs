@@ -26,9 +26,14 @@ namespace UnityEngine.Events
 			{
 				if (!call.Item1) continue;
 				MethodInfo m = call.Item1.GetType().GetMethods().First(x => x.Name == call.Item2 && x.GetParameters().Length == (call.Item3 == null ? 0 : 1));
-				m.Invoke(call.Item1, call.Item3 == null ? null : new[] { call.Item3 });
+				try { m.Invoke(call.Item1, call.Item3 == null ? null : new[] { call.Item3 }); }
+				catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
 			}
-			foreach (UnityAction listener in listeners.ToList()) listener();
+			foreach (UnityAction listener in listeners.ToList())
+			{
+				try { listener(); }
+				catch (Exception e) { Engine.Report(e); }
+			}
 		}
 
 		internal UnityEvent Copy(Dictionary<Object, Object> map)
