@@ -62,7 +62,6 @@ namespace GooglePlayGames
 		}
 
 		public double Progress(string id) { double p; return achievements.TryGetValue(id, out p) ? p : -1; }
-		public int Steps(string id) { int n; return increments.TryGetValue(id, out n) ? n : 0; }
 		public long Score(string board) { long s; return scores.TryGetValue(board, out s) ? s : 0; }
 
 		public void ShowAchievementsUI()

@@ -14,9 +14,9 @@ namespace Host
 			{
 				case "Prefabs/Character": return Character();
 				case "Prefabs/Score": return Score();
-				case "Prefabs/Crystal": return Pickup<Crystal>("Crystal", 0.5f, 0.5f);
-				case "Prefabs/Star": return Pickup<Star>("Star", 0.6f, 0.6f);
-				case "Prefabs/Flag": return Pickup<Flag>("Flag", 1f, 2f);
+				case "Prefabs/Crystal": return Pickup("Crystal", 0.5f, 0.5f).AddComponent<Crystal>().gameObject;
+				case "Prefabs/Star": return Pickup("Star", 0.6f, 0.6f).AddComponent<Star>().gameObject;
+				case "Prefabs/Flag": return Pickup("Flag", 1f, 2f);
 				case "Prefabs/SafeHouse": return SafeHouse();
 				case "Prefabs/PopupRating": return Rating();
 				case "Prefabs/Tutorial/TutorialPlay": return TutorialPlay();
@@ -26,9 +26,6 @@ namespace Host
 				default: return null;
 			}
 		}
-
-		/// <summary>Marks the flag's object; the flag has no script of its own.</summary>
-		class Flag : MonoBehaviour { }
 
 		static GameObject Character()
 		{
@@ -65,11 +62,11 @@ namespace Host
 			return s.gameObject;
 		}
 
-		static GameObject Pickup<T>(string name, float width, float height) where T : MonoBehaviour
+		/// <summary>A sprite with a trigger box, to be touched.</summary>
+		static GameObject Pickup(string name, float width, float height)
 		{
 			GameObject go = Make.Sprite(name, null, 0, 0, "Sprites/Play/" + name.ToLower()).gameObject;
 			Make.Box(go, width, height, true);
-			go.AddComponent<T>();
 			return go;
 		}
 

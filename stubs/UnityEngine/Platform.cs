@@ -15,13 +15,11 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float timeScale = 1f;
-		public static int frameCount { get; private set; }
 
-		internal static void Reset() { time = deltaTime = unscaledTime = 0; timeScale = 1; frameCount = 0; }
+		internal static void Reset() { time = deltaTime = unscaledTime = 0; timeScale = 1; }
 
 		internal static void Advance()
 		{
-			frameCount++;
 			deltaTime = Engine.FrameTime * timeScale;
 			time += deltaTime;
 			unscaledTime += Engine.FrameTime;
@@ -75,8 +73,6 @@ namespace UnityEngine
 		public static bool GetButtonUp(string name) { return !held.Contains(name) && wasHeld.Contains(name); }
 		public static float GetAxis(string name) { return name == "Horizontal" ? horizontal : 0; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouse && !wasMouse; }
-		public static bool GetMouseButton(int button) { return button == 0 && mouse; }
-		public static int touchCount { get { return touches.Length; } }
 	}
 
 	public static class Screen
