@@ -88,6 +88,15 @@ public class RestStopTests
 			Assert.False(GameManager.Instance.loadingScreen.activeSelf);
 			Assert.Equal(1, Time.timeScale);
 			Assert.Equal(1, CharacterScript.Instance.GetBuffCount());
+
+			// freeing its block hides the stop, and none comes back for 30 s
+			Assert.True(SafeHouse.GameObject.transform.parent == bm.block0.GameObject.transform);
+			for (int i = 0; i < 6; i++)
+			{
+				CharacterScript.Instance.transform.position = bm.block1.GameObject.transform.position + new Vector3(bm.BlockPixelWidth / 2 + 1, 1);
+				game.Run("wait 1");
+				Assert.False(SafeHouse.GameObject.activeSelf);
+			}
 		}
 	}
 }
