@@ -22,18 +22,18 @@ public class iTween : MonoBehaviour
 	public static void MoveFrom(GameObject target, Hashtable args)
 	{
 		bool local = args.ContainsKey("islocal") && (bool)args["islocal"];
-		Start(target, false, local, (Vector3)args["position"], local ? target.transform.localPosition : target.transform.position, args);
+		Begin(target, false, local, (Vector3)args["position"], local ? target.transform.localPosition : target.transform.position, args);
 	}
 
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
 		bool local = args.ContainsKey("islocal") && (bool)args["islocal"];
-		Start(target, false, local, local ? target.transform.localPosition : target.transform.position, (Vector3)args["position"], args);
+		Begin(target, false, local, local ? target.transform.localPosition : target.transform.position, (Vector3)args["position"], args);
 	}
 
 	public static void ScaleFrom(GameObject target, Vector3 scale, float time)
 	{
-		Start(target, true, true, scale, target.transform.localScale, Hash("time", time));
+		Begin(target, true, true, scale, target.transform.localScale, Hash("time", time));
 	}
 
 	/// <summary>Stops the object's tweens where they are, and its children's too.</summary>
@@ -43,7 +43,7 @@ public class iTween : MonoBehaviour
 			DestroyImmediate(tween);
 	}
 
-	static void Start(GameObject target, bool scale, bool local, Vector3 from, Vector3 to, Hashtable args)
+	static void Begin(GameObject target, bool scale, bool local, Vector3 from, Vector3 to, Hashtable args)
 	{
 		foreach (iTween old in target.components.OfType<iTween>().Where(t => t.scale == scale).ToList()) DestroyImmediate(old);
 		iTween tween = target.AddComponent<iTween>();
