@@ -24,7 +24,6 @@ namespace GooglePlayGames
 		}
 
 		public ILocalUser localUser { get { return this; } }
-		public bool authenticated { get { return signedIn; } }
 		public bool IsAuthenticated() { return signedIn; }
 
 		public void Authenticate(Action<bool> callback)
@@ -80,36 +79,22 @@ namespace GooglePlayGames
 
 namespace GooglePlayGames.BasicApi
 {
-	public enum ResponseStatus { Success = 1, SuccessWithStale = 2, LicenseCheckFailed = -1, InternalError = -2, NotAuthorized = -3, VersionUpdateRequired = -4, Timeout = -5 }
+	public enum ResponseStatus { Success = 1, InternalError = -2 }
 }
 
 namespace GooglePlayGames.BasicApi.Events
 {
-	public interface IEvent
-	{
-		string Id { get; }
-		ulong CurrentCount { get; }
-	}
+	public interface IEvent { }
 }
 
 namespace GooglePlayGames.BasicApi.Multiplayer
 {
-	public class Invitation
-	{
-		public string InvitationId;
-	}
+	public class Invitation { }
 
-	public class TurnBasedMatch
-	{
-		public string MatchId;
-	}
+	public class TurnBasedMatch { }
 }
 
 namespace GooglePlayGames.BasicApi.Nearby
 {
-	public struct EndpointDetails
-	{
-		public string EndpointId;
-		public string Name;
-	}
+	public struct EndpointDetails { }
 }

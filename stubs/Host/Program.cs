@@ -62,7 +62,7 @@ namespace Host
 		static int Count(string[] w, int i, int fallback) { return w.Length > i ? int.Parse(w[i], CultureInfo.InvariantCulture) : fallback; }
 		static float Fraction(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-		public void Wait(int frames) { for (int i = 0; i < frames && !Application.quitting; i++) Frame(); }
+		void Wait(int frames) { for (int i = 0; i < frames && !Application.quitting; i++) Frame(); }
 
 		/// <summary>One frame with the held keys, the ones given, and the mouse and touches.</summary>
 		void Frame(IEnumerable<string> pressed = null, bool mouse = false, Vector3 mousePos = default(Vector3), Touch[] touches = null)
@@ -112,7 +112,7 @@ namespace Host
 			Frame(null, false, p, phone ? new[] { new Touch { position = p, phase = TouchPhase.Ended } } : null);
 		}
 
-		public void Show()
+		void Show()
 		{
 			Console.WriteLine("scene: " + Application.loadedLevelName);
 			if (Camera.main != null) Console.WriteLine("camera: " + Camera.main.transform.position);

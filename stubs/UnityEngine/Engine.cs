@@ -201,7 +201,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsDefined(typeof(NonSerializedAttribute)) || (script && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute)) || (script && !f.IsPublic)) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 			}

@@ -17,7 +17,6 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float gravityScale = 1;
 	}
 
 	public class Collider2D : Behaviour
@@ -25,7 +24,6 @@ namespace UnityEngine
 		public bool isTrigger;
 
 		internal virtual Bounds WorldBounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		internal bool Active { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -46,7 +44,6 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public GameObject gameObject;
-		public Collider2D collider;
 	}
 
 	public struct RaycastHit2D
@@ -59,7 +56,7 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		public static Vector2 gravity = new Vector2(0, -9.81f);
+		static readonly Vector2 gravity = new Vector2(0, -9.81f);
 
 		static HashSet<Tuple<Collider2D, Collider2D>> touching = new HashSet<Tuple<Collider2D, Collider2D>>();
 
@@ -86,7 +83,7 @@ namespace UnityEngine
 			foreach (Collider2D body in colliders.Where(c => !c.isTrigger && c.GetComponent<Rigidbody2D>() != null))
 			{
 				Rigidbody2D rb = body.GetComponent<Rigidbody2D>();
-				rb.velocity += gravity * rb.gravityScale * dt;
+				rb.velocity += gravity * dt;
 				body.transform.position += (Vector3)(rb.velocity * dt);
 				for (int pass = 0; pass < 4; pass++)
 				{
@@ -141,8 +138,8 @@ namespace UnityEngine
 			}
 			else if (phase == "Enter")
 			{
-				Engine.Send(pair.Item1.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Item2.gameObject, collider = pair.Item2 });
-				Engine.Send(pair.Item2.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Item1.gameObject, collider = pair.Item1 });
+				Engine.Send(pair.Item1.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Item2.gameObject });
+				Engine.Send(pair.Item2.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = pair.Item1.gameObject });
 			}
 		}
 

@@ -35,7 +35,7 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		[NonSerialized] bool playing;
-		[NonSerialized] public float simulatedTime;
+		[NonSerialized] float simulatedTime;
 
 		public bool isPlaying { get { return playing; } }
 		public bool isStopped { get { return !playing; } }
@@ -154,7 +154,6 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = State }; }
 		public void SetInteger(string name, int value) { ints[name] = value; }
-		public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
 
 		/// <summary>A set trigger waits until a transition from the current state takes it.</summary>
 		public void SetTrigger(string name)

@@ -49,7 +49,6 @@ namespace UnityEngine.UI
 {
 	public class Graphic : Behaviour
 	{
-		public Color color = Color.white;
 		public bool raycastTarget = true;
 	}
 
