@@ -42,6 +42,24 @@ public class ClimbTests
 	}
 
 	[Fact]
+	public void AStepsSideIsNoGround()
+	{
+		using (Play game = new Play().ToClimb())
+		{
+			CharacterScript c = CharacterScript.Instance;
+			game.Run("hold Right 400", "wait 300");
+			Vector3 wall = c.transform.position;
+			game.Run("press Jump", "wait 10");
+			Assert.True(c.transform.position.y < wall.y + 0.3f);
+
+			// falling along the step's face, a press of Jump does nothing
+			c.transform.position = wall + new Vector3(0, 0.5f);
+			game.Run("wait 3", "press Jump", "wait 1");
+			Assert.True(c.GetComponent<Rigidbody2D>().velocity.y < 0);
+		}
+	}
+
+	[Fact]
 	public void EachBlockMeetsTheLastOneAndTheTopComesAfterTwentyOne()
 	{
 		using (Play game = new Play().ToClimb())

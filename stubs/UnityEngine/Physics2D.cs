@@ -157,7 +157,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The nearest box on the mask that the segment enters (slab test); a start inside
-		/// a box hits it there.</summary>
+		/// a box hits it there, a segment that only touches a face does not.</summary>
 		static RaycastHit2D Cast(Vector2 origin, Vector2 d, float distance, int layerMask)
 		{
 			RaycastHit2D best = new RaycastHit2D { distance = float.MaxValue };
@@ -178,7 +178,7 @@ namespace UnityEngine
 			float t1 = (min - o) / d, t2 = (max - o) / d;
 			tMin = Math.Max(tMin, Math.Min(t1, t2));
 			tMax = Math.Min(tMax, Math.Max(t1, t2));
-			return tMin <= tMax;
+			return tMin < tMax;
 		}
 	}
 }
