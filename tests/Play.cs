@@ -22,6 +22,7 @@ public sealed class Play : IDisposable
 		typeof(SafeHouse).GetField("LastDestroyed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
 		CultureInfo.CurrentUICulture = new CultureInfo("en-US");
 		UnityEngine.Random.seed = 7;
+		GooglePlayGames.PlayGamesPlatform.Instance.SignInAnswer = true;
 		Host = new Program(phone, Prefs);
 		Engine.Errors = 0;
 	}

@@ -91,6 +91,22 @@ public class StartTests
 	}
 
 	[Fact]
+	public void ATurnedDownSignInLeavesLoginOnTheTopBar()
+	{
+		using (Play game = new Play().Run("signin no").ToStart())
+		{
+			Assert.False(UpUpSocial.isAutheticated);
+			Assert.Null(Play.Find("Achievements"));
+			Assert.Null(Play.Find("Leaderboard"));
+			game.Run("signin yes", "click Login");
+			Assert.True(UpUpSocial.isAutheticated);
+			Assert.Null(Play.Find("Login"));
+			Assert.NotNull(Play.Find("Achievements"));
+			Assert.NotNull(Play.Find("Leaderboard"));
+		}
+	}
+
+	[Fact]
 	public void HoldingFire2AndFire3WipesDataOrSwitchesToTheJokeLanguage()
 	{
 		using (Play game = new Play().ToStart())

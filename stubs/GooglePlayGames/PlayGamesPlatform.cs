@@ -1,5 +1,6 @@
 // Stand-in for the sign-in and achievements plugin (GooglePlayGames): a local stand-in player
-// signs in; achievement progress and reported scores are kept in memory and printed.
+// signs in, or turns the prompt down; achievement progress and reported scores are kept in memory
+// and printed, and refused while nobody is signed in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +14,8 @@ namespace GooglePlayGames
 		public static readonly PlayGamesPlatform Instance = new PlayGamesPlatform();
 
 		bool signedIn;
+		/// <summary>The player's answer to the sign-in prompt, set by the host's signin command.</summary>
+		public bool SignInAnswer = true;
 		readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
 		readonly Dictionary<string, int> increments = new Dictionary<string, int>();
 		readonly Dictionary<string, long> scores = new Dictionary<string, long>();
@@ -28,28 +31,30 @@ namespace GooglePlayGames
 
 		public void Authenticate(Action<bool> callback)
 		{
-			signedIn = true;
-			Debug.Log("[PlayGames] signed in as the local player");
-			callback(true);
+			signedIn = SignInAnswer;
+			Debug.Log(signedIn ? "[PlayGames] signed in as the local player" : "[PlayGames] sign-in turned down");
+			callback(signedIn);
 		}
 
 		/// <summary>Progress 0 reveals, 100 unlocks; progress never goes back.</summary>
 		public void ReportProgress(string id, double progress, Action<bool> callback)
 		{
+			if (!signedIn) { callback(false); return; }
 			double old;
 			achievements.TryGetValue(id, out old);
 			achievements[id] = Math.Max(old, progress);
 			Debug.Log("[PlayGames] achievement " + id + (progress >= 100 ? " unlocked" : " revealed"));
-			callback(signedIn);
+			callback(true);
 		}
 
 		public void IncrementAchievement(string id, int steps, Action<bool> callback)
 		{
+			if (!signedIn) { callback(false); return; }
 			int n;
 			increments.TryGetValue(id, out n);
 			increments[id] = n + steps;
 			Debug.Log("[PlayGames] achievement " + id + " incremented to " + increments[id]);
-			callback(signedIn);
+			callback(true);
 		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)

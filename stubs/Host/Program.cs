@@ -55,6 +55,7 @@ namespace Host
 				case "touch": fingers.Add(Tuple.Create(new Vector3(Fraction(w[1]) * Screen.width, Fraction(w[2]) * Screen.height), new[] { 0, Count(w, 3, 1) })); break;
 				case "focus": Engine.Broadcast("OnApplicationFocus", w.Length > 1 && w[1] == "on"); Frame(); break;
 				case "show": Show(); break;
+				case "signin": GooglePlayGames.PlayGamesPlatform.Instance.SignInAnswer = w[1] == "yes"; break;
 				default: Console.WriteLine("unknown command: " + w[0]); break;
 			}
 		}
