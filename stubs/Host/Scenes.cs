@@ -111,6 +111,7 @@ namespace Host
 			p.sfxText = texts[1];
 			p.languageText = texts[2];
 			p.runTimerText = texts[3];
+			Make.Label("MoreLanguagesSoon", root.transform, 270, -10);
 			Button timerDisabled = Make.Button("TimerDisabled", root.transform, 0, -90, "TimerDisabledText", "");
 			timerDisabled.interactable = false;
 			Make.Label("UnlockOnFinish", timerDisabled.transform, 0, -30);
