@@ -27,7 +27,7 @@ public static class Achiev {
     public const string QuickClimber                = "CgkIzcG18sMaEAIQFQ";
     public const string FasterThanLight             = "CgkIzcG18sMaEAIQFg";
     public const string HaveYouHeardOfSpeedrunning  = "CgkIzcG18sMaEAIQFw";
-    public const string SecretStar                  = "CgwZhmG41cAoETCXPY";
+    public const string SecretStar                  = "CgkIzcG18sMaEAIQGA";
     public const string FullConstellation           = "CgkIzcG18sMaEAIQGQ";
     public const string ThankYou                    = "CgkIzcG18sMaEAIQGg";
 }

@@ -58,10 +58,11 @@ public class BlockManager {
 	}
 
 	public static IEnumerator PreLoad(GameObject prefabGeyser){
-		Instance = new BlockManager ();
-		// The parent object lives on across scenes, so a second preload finds it and stops.
-		if (GameObject.Find (Instance.parentName))
+		// The parent object lives on across scenes, so a second preload finds it and keeps the
+		// manager already loaded.
+		if (Instance != null && GameObject.Find (Instance.parentName))
 			yield break;
+		Instance = new BlockManager ();
 
 		Instance.parent = new GameObject (Instance.parentName);
 		GameObject.DontDestroyOnLoad (Instance.parent);

@@ -362,7 +362,8 @@ public class CharacterScript : MonoBehaviour
 		if (lifebar != null)
 		{
 			// Crops the bar texture to the remaining fraction, e.g. 20 of 40 seconds shows half
-			// its width.
+			// its width. The sprite it replaces, made by ResetRun or the last frame, is destroyed.
+			Destroy(lifebar.sprite);
 			lifebar.sprite = Sprite.Create(lifebarTexture,
 				new Rect(0,
 					0,

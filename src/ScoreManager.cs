@@ -28,6 +28,7 @@ public class ScoreManager : MonoBehaviour {
 
     public SpriteRenderer mountainSR;
     private Texture2D mountainTexture;
+    private Sprite fillSprite;
 
     private float maxFill;
     private float maxRecordFill;
@@ -104,9 +105,10 @@ public class ScoreManager : MonoBehaviour {
                 this.youDied.transform.localPosition += (this.ydSpeed+=this.ydAcc);
 
             Vector3 position = Camera.main.transform.position;
-            // Snap once the remaining x gap is smaller than one frame's step, so the camera never
-            // overshoots. Only x is tested, and the snap fixes y and z.
-            if(Mathf.Abs(position.x-this.cameraTargetPos.x) < Mathf.Abs(this.deltaPos.x)*Time.deltaTime) {
+            // Snap once the remaining x gap is no larger than one frame's step, so the camera never
+            // overshoots, and at once when x starts on the target. Only x is tested, and the snap
+            // fixes y and z.
+            if(Mathf.Abs(position.x-this.cameraTargetPos.x) <= Mathf.Abs(this.deltaPos.x)*Time.deltaTime) {
                 Camera.main.transform.position = this.cameraTargetPos;
             } else {
                 Camera.main.transform.position += this.deltaPos*Time.deltaTime;
@@ -117,9 +119,11 @@ public class ScoreManager : MonoBehaviour {
             // The gauge grows 0.003 per frame, so a full gauge takes about 334 frames. The record
             // fills faster at 0.004.
             this.currentFill = Mathf.Clamp(this.currentFill+0.003f, 0, maxFill);
-            // A new sprite is built every frame, with height equal to texture height times fill.
-            // The bottom pivot makes the gauge rise upward.
-            this.mountainSR.sprite = Sprite.Create(this.mountainTexture, new Rect(0, 1-this.currentFill, this.mountainTexture.width, this.mountainTexture.height*this.currentFill), new Vector2(0.5f, 0));
+            // A new sprite is built every frame, with height equal to texture height times fill,
+            // and the one built the frame before is destroyed. The bottom pivot makes the gauge
+            // rise upward.
+            Destroy(this.fillSprite);
+            this.mountainSR.sprite = this.fillSprite = Sprite.Create(this.mountainTexture, new Rect(0, 1-this.currentFill, this.mountainTexture.width, this.mountainTexture.height*this.currentFill), new Vector2(0.5f, 0));
 
             this.height.localPosition = this.heightInitPos+this.heightDelta*this.currentFill;
 

@@ -94,7 +94,9 @@ public class ClimbTests
 		{
 			CharacterScript c = CharacterScript.Instance;
 			SpriteRenderer front = GameObject.Find("front").GetComponent<SpriteRenderer>();
+			Sprite shown = front.sprite;
 			game.Run("wait 600");
+			Assert.True(shown == null);
 			Assert.Equal(front.sprite.texture.width * c.healthTime / 40, front.sprite.rect.width, 1);
 			Assert.True(c.healthTime < 31);
 			game.Run("wait 1760");
@@ -170,6 +172,7 @@ public class ClimbTests
 			Assert.True(star == null);
 			Assert.True(StorageSystem.HasStar(4));
 			Assert.Equal(100, GooglePlayGames.PlayGamesPlatform.Instance.Progress(Achiev.FullConstellation));
+			Assert.Equal(100, GooglePlayGames.PlayGamesPlatform.Instance.Progress(Achiev.SecretStar));
 			Assert.Empty(Object.FindObjectsOfType<Star>());
 		}
 	}

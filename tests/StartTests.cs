@@ -26,6 +26,11 @@ public class StartTests
 			Assert.Equal(2, StorageSystem.GetOption(StorageSystem.Key.nSessions));
 			Assert.Equal("NOVO JOGO", Play.Text("btNewGame"));
 			Language.Change(0);
+
+			// a second splash, as after a scene reload, keeps the blocks already loaded
+			Application.LoadLevel("Splash");
+			game.ToStart();
+			Assert.Equal(15, BlockManager.Instance.blocksloaded);
 		}
 	}
 
