@@ -79,7 +79,7 @@ public static class Audio
 	{
 		Init();
 		string name = "Steps" + level;
-		if (steps.isPlaying && steps.clip && steps.clip.name == "Audio/" + name)
+		if (steps.isPlaying && steps.clip == Resources.Load<AudioClip>("Audio/" + name))
 			return;
 		Play(steps, name);
 	}
