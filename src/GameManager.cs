@@ -284,29 +284,29 @@ public class GameManager : MonoBehaviour
         StorageSystem.SetRank(cScript.totalTime);
 
         // achievements
-        UpUpSocial.Unlock("CgkIzcG18sMaEAIQDg");
-        UpUpSocial.Reveal("CgkIzcG18sMaEAIQEg");
-        UpUpSocial.Reveal("CgkIzcG18sMaEAIQEw");
-        UpUpSocial.Reveal("CgkIzcG18sMaEAIQFA");
-        UpUpSocial.Reveal("CgkIzcG18sMaEAIQFQ");
-        if (cScript.attLevel[1] <= 3) UpUpSocial.Unlock("CgkIzcG18sMaEAIQEg");
-        if (cScript.attLevel[3] <= 0) UpUpSocial.Unlock("CgkIzcG18sMaEAIQEw");
-        if (cScript.nRuns <= 7) UpUpSocial.Unlock("CgkIzcG18sMaEAIQFA");
+        UpUpSocial.Unlock(Achiev.MountainMaster);
+        UpUpSocial.Reveal(Achiev.Underdressed);
+        UpUpSocial.Reveal(Achiev.OlympicMedalist);
+        UpUpSocial.Reveal(Achiev.EveryStepCounts);
+        UpUpSocial.Reveal(Achiev.QuickClimber);
+        if (cScript.attLevel[1] <= 3) UpUpSocial.Unlock(Achiev.Underdressed);
+        if (cScript.attLevel[3] <= 0) UpUpSocial.Unlock(Achiev.OlympicMedalist);
+        if (cScript.nRuns <= 7) UpUpSocial.Unlock(Achiev.EveryStepCounts);
         // The time thresholds are nested, so a 400 s run unlocks all three and each tier reveals
         // the next.
         if (cScript.totalTime < 1800.0f) // 30 minutes
         {
-            UpUpSocial.Unlock("CgkIzcG18sMaEAIQFQ");
-            UpUpSocial.Reveal("CgkIzcG18sMaEAIQFg");
+            UpUpSocial.Unlock(Achiev.QuickClimber);
+            UpUpSocial.Reveal(Achiev.FasterThanLight);
         }
         if (cScript.totalTime < 900.0f) // 15 minutes
         {
-            UpUpSocial.Unlock("CgkIzcG18sMaEAIQFg");
-            UpUpSocial.Reveal("CgkIzcG18sMaEAIQFw");
+            UpUpSocial.Unlock(Achiev.FasterThanLight);
+            UpUpSocial.Reveal(Achiev.HaveYouHeardOfSpeedrunning);
         }
         if (cScript.totalTime < 420.0f) // 07 minutes
         {
-            UpUpSocial.Unlock("CgkIzcG18sMaEAIQFw");
+            UpUpSocial.Unlock(Achiev.HaveYouHeardOfSpeedrunning);
         }
 
         // some cleanings

@@ -89,7 +89,7 @@ public class SafeHouse : ButtonManager
         // leaves and comes back.
         if (!purchased)
         {
-            UpUpSocial.Unlock("CgkIzcG18sMaEAIQDw");
+            UpUpSocial.Unlock(Achiev.SafeHaven);
             menu.SetActive(true);
             iTween.ScaleFrom(wallet.gameObject, Vector3.zero, 1f);
             menu.transform.localPosition = menuOriginalPos;
@@ -248,22 +248,22 @@ public class SafeHouse : ButtonManager
         tutorial.SetActive(false);
 
         // achievements
-        UpUpSocial.Unlock("CgkIzcG18sMaEAIQCA");
+        UpUpSocial.Unlock(Achiev.PowerUp);
 
         StorageSystem.SetOption(StorageSystem.Key.tutorialSafeHouse, true);
         int nBuffs = StorageSystem.Increment(StorageSystem.Key.totalBuffs);
-        UpUpSocial.Increment("CgkIzcG18sMaEAIQCQ");
-        UpUpSocial.Increment("CgkIzcG18sMaEAIQCg");
+        UpUpSocial.Increment(Achiev.BuffEnthusiast);
+        UpUpSocial.Increment(Achiev.BuffPro);
 
-        UpUpSocial.Increment("CgkIzcG18sMaEAIQCw");
+        UpUpSocial.Increment(Achiev.BuffAddicted);
         // The achievements are revealed only once their thresholds are reached (10 and 50 buffs in
         // all).
-        if (nBuffs >= 10) UpUpSocial.Reveal("CgkIzcG18sMaEAIQCg");
-        if (nBuffs >= 50) UpUpSocial.Reveal("CgkIzcG18sMaEAIQCw");
+        if (nBuffs >= 10) UpUpSocial.Reveal(Achiev.BuffPro);
+        if (nBuffs >= 50) UpUpSocial.Reveal(Achiev.BuffAddicted);
 
         if (CharacterScript.Instance.GetBuffCount() >= 3)
         {
-            UpUpSocial.Unlock("CgkIzcG18sMaEAIQDA");
+            UpUpSocial.Unlock(Achiev.Almighty);
         }
 
         // The map buff needs more blocks, which load behind the loading screen.

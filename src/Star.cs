@@ -11,11 +11,11 @@ public class Star : MonoBehaviour
             // The star is saved before the all-stars check, so collecting the last one counts.
             StorageSystem.SaveStar(gameObject.name);
 
-            UpUpSocial.Unlock("CgkIzcG18sMaEAIQGA");
+            UpUpSocial.Unlock(Achiev.SecretStar);
 
             if (StorageSystem.HasAllStars())
             {
-                UpUpSocial.Unlock("CgkIzcG18sMaEAIQGQ");
+                UpUpSocial.Unlock(Achiev.FullConstellation);
             }
 
             // Destroyed after saving, so it is not collected again in this scene.
