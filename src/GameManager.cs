@@ -197,35 +197,35 @@ public class GameManager : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.T))
         {
-            DebugAddLevelAtt(0, 1);
+            DebugAddLevelAtt(Att.Speed, 1);
         }
         else if (Input.GetKeyDown(KeyCode.G))
         {
-            DebugAddLevelAtt(0, -1);
+            DebugAddLevelAtt(Att.Speed, -1);
         }
         if (Input.GetKeyDown(KeyCode.Y))
         {
-            DebugAddLevelAtt(1, 1);
+            DebugAddLevelAtt(Att.Coat, 1);
         }
         else if (Input.GetKeyDown(KeyCode.H))
         {
-            DebugAddLevelAtt(1, -1);
+            DebugAddLevelAtt(Att.Coat, -1);
         }
         if (Input.GetKeyDown(KeyCode.U))
         {
-            DebugAddLevelAtt(2, 1);
+            DebugAddLevelAtt(Att.Jump, 1);
         }
         else if (Input.GetKeyDown(KeyCode.J))
         {
-            DebugAddLevelAtt(2, -1);
+            DebugAddLevelAtt(Att.Jump, -1);
         }
         if (Input.GetKeyDown(KeyCode.I))
         {
-            DebugAddLevelAtt(3, 1);
+            DebugAddLevelAtt(Att.Spike, 1);
         }
         else if (Input.GetKeyDown(KeyCode.K))
         {
-            DebugAddLevelAtt(3, -1);
+            DebugAddLevelAtt(Att.Spike, -1);
         }
         if (Input.GetKeyDown(KeyCode.O))
         {
@@ -237,7 +237,7 @@ public class GameManager : MonoBehaviour
         {
             BlockManager.Instance.currentLevel = Mathf.Clamp(BlockManager.Instance.currentLevel - 1, 0, 7);
         }
-        DebugLevelsText.text = "LoadTime: " + loadingTime + "s\nSpeed (T/G):" + cScript.attLevel[0] + "\nCoat (Y/H): " + cScript.attLevel[1] + "\nJump (U/J): " + cScript.attLevel[2] + "\nSpike (I/K):" + cScript.attLevel[3] + "\nLevel (O/L): " + BlockManager.Instance.currentLevel;
+        DebugLevelsText.text = "LoadTime: " + loadingTime + "s\nSpeed (T/G):" + cScript.attLevel[Att.Speed] + "\nCoat (Y/H): " + cScript.attLevel[Att.Coat] + "\nJump (U/J): " + cScript.attLevel[Att.Jump] + "\nSpike (I/K):" + cScript.attLevel[Att.Spike] + "\nLevel (O/L): " + BlockManager.Instance.currentLevel;
     }
 
     void DebugAddLevelAtt(int att, int x)
@@ -289,8 +289,8 @@ public class GameManager : MonoBehaviour
         UpUpSocial.Reveal(Achiev.OlympicMedalist);
         UpUpSocial.Reveal(Achiev.EveryStepCounts);
         UpUpSocial.Reveal(Achiev.QuickClimber);
-        if (cScript.attLevel[1] <= 3) UpUpSocial.Unlock(Achiev.Underdressed);
-        if (cScript.attLevel[3] <= 0) UpUpSocial.Unlock(Achiev.OlympicMedalist);
+        if (cScript.attLevel[Att.Coat] <= 3) UpUpSocial.Unlock(Achiev.Underdressed);
+        if (cScript.attLevel[Att.Spike] <= 0) UpUpSocial.Unlock(Achiev.OlympicMedalist);
         if (cScript.nRuns <= 7) UpUpSocial.Unlock(Achiev.EveryStepCounts);
         // The time thresholds are nested, so a 400 s run unlocks all three and each tier reveals
         // the next.

@@ -124,7 +124,7 @@ public class Market : MonoBehaviour
 		}
 
 		// All four attributes must be at 4 or above for this achievement.
-		if( c.attLevel[0] >= 4 && c.attLevel[1] >= 4 && c.attLevel[2] >= 4 && c.attLevel[3] >= 4 )
+		if( c.attLevel[Att.Speed] >= 4 && c.attLevel[Att.Coat] >= 4 && c.attLevel[Att.Jump] >= 4 && c.attLevel[Att.Spike] >= 4 )
 		{
 			UpUpSocial.Unlock("ACHIEVEMENT_ID_ALL_BOOSTS");
 		}

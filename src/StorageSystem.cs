@@ -44,10 +44,10 @@ public static class StorageSystem
 		if (!c) return;
 
 		// Expects attLevel to hold at least four entries.
-		PlayerPrefs.SetInt(Key.upgradeLevel0.ToString(), c.attLevel[0]);
-		PlayerPrefs.SetInt(Key.upgradeLevel1.ToString(), c.attLevel[1]);
-		PlayerPrefs.SetInt(Key.upgradeLevel2.ToString(), c.attLevel[2]);
-		PlayerPrefs.SetInt(Key.upgradeLevel3.ToString(), c.attLevel[3]);
+		PlayerPrefs.SetInt(Key.upgradeLevel0.ToString(), c.attLevel[Att.Speed]);
+		PlayerPrefs.SetInt(Key.upgradeLevel1.ToString(), c.attLevel[Att.Coat]);
+		PlayerPrefs.SetInt(Key.upgradeLevel2.ToString(), c.attLevel[Att.Jump]);
+		PlayerPrefs.SetInt(Key.upgradeLevel3.ToString(), c.attLevel[Att.Spike]);
 		
 		PlayerPrefs.SetInt(Key.crystals.ToString(),  c.crystals  );
 		PlayerPrefs.SetInt(Key.nRuns.ToString(),     c.nRuns     );
@@ -63,10 +63,10 @@ public static class StorageSystem
 		// character untouched.
 		if (!HasSave()) return;
 		
-		c.attLevel[0] = PlayerPrefs.GetInt(Key.upgradeLevel0.ToString());
-		c.attLevel[1] = PlayerPrefs.GetInt(Key.upgradeLevel1.ToString());
-		c.attLevel[2] = PlayerPrefs.GetInt(Key.upgradeLevel2.ToString());
-		c.attLevel[3] = PlayerPrefs.GetInt(Key.upgradeLevel3.ToString());
+		c.attLevel[Att.Speed] = PlayerPrefs.GetInt(Key.upgradeLevel0.ToString());
+		c.attLevel[Att.Coat] = PlayerPrefs.GetInt(Key.upgradeLevel1.ToString());
+		c.attLevel[Att.Jump] = PlayerPrefs.GetInt(Key.upgradeLevel2.ToString());
+		c.attLevel[Att.Spike] = PlayerPrefs.GetInt(Key.upgradeLevel3.ToString());
 
 		c.crystals =    PlayerPrefs.GetInt(Key.crystals.ToString());
 		c.nRuns =       PlayerPrefs.GetInt(Key.nRuns.ToString());

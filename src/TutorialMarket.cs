@@ -11,16 +11,16 @@ public class TutorialMarket : MonoBehaviour {
         this.timer = Time.time+1f;
         this.transform.SetParent(GameManager.Instance.market.transform.GetChild(0).transform, false);
 
-        int attSel = 0;
+        int attSel = Att.Speed;
         if(name.Contains("Boost")) {
             // The boost tutorial targets the last attribute above level 3. With none, it stays on
-            // index 0 (Speed), and index 3 or more maps to Stability.
+            // Speed, and any index past Jump maps to Stability.
             for(int i=0; i<CharacterScript.Instance.attLevel.Length; i++) {
                 if(CharacterScript.Instance.attLevel[i] > 3)
                     attSel = i;
             }
         }
-        string butName = (attSel == 0 ? "Speed" : (attSel == 1 ? "Warmth" : (attSel == 2 ? "Jump" : "Stability")));
+        string butName = (attSel == Att.Speed ? "Speed" : (attSel == Att.Coat ? "Warmth" : (attSel == Att.Jump ? "Jump" : "Stability")));
         // Requires an object named "Button" plus the attribute name.
         this.group.position = GameObject.Find("Button"+butName).transform.position;
         this.crystals.text = CharacterScript.Instance.crystals.ToString();
