@@ -143,7 +143,7 @@ public class BlockManager {
 		// the next.
 		int reducedBlocksCount = Instance.blocksCount % Instance.blocksPerLevel;
 		for (int i = 0; i < Instance.blocksPerLevel - reducedBlocksCount; i++) {
-			yield return LoadAvaliableBlock(Mathf.Clamp(Instance.currentLevel - 0, 0, Instance.nLevels-1));
+			yield return LoadAvaliableBlock(Mathf.Clamp(Instance.currentLevel, 0, Instance.nLevels-1));
 		}
 		for (int i = 0; i < reducedBlocksCount; i++) {
 			yield return LoadAvaliableBlock(Mathf.Clamp(Instance.currentLevel + 1, 0, Instance.nLevels-1));
@@ -358,7 +358,7 @@ public class BlockManager {
 		int current = 0;
 		foreach(X_UniTMX.MapObject obj in layer.Objects){	
 			GameObject geyser = Object.Instantiate(prefabGeyser) as GameObject;	
-			geyser.GetComponent<Geyser>().transform.position = new Vector2(obj.Bounds.center.x, -obj.Bounds.center.y + 0.45f);
+			geyser.transform.position = new Vector2(obj.Bounds.center.x, -obj.Bounds.center.y + 0.45f);
 			geyser.transform.parent = GetChild(block, GeysersLayerName);
 			geyser.name = "Geyser" + current++;
 		}

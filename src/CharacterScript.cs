@@ -212,7 +212,7 @@ public class CharacterScript : MonoBehaviour
 		GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		
 		buffOrder = 0;
-		foreach (Transform t in buffs.transform)
+		foreach (Transform t in buffs)
 		{
 			Destroy(t.gameObject);
 		}

@@ -193,7 +193,7 @@ public class GameManager : MonoBehaviour
         }
         // Names block0 while the character is within the first block's width from the left edge,
         // and block1 otherwise.
-        DebugText.text = dTime.ToString("0") + "fps\n" + ((cObj.transform.position.x < (BlockManager.Instance.GetLeftPos() + BlockManager.Instance.BlockPixelWidth)) ? "block0: " + BlockManager.Instance.block0.GameObject.name + "\n" : "block1: " + BlockManager.Instance.block1.GameObject.name + "\n") + string.Empty;
+        DebugText.text = dTime.ToString("0") + "fps\n" + ((cObj.transform.position.x < (BlockManager.Instance.GetLeftPos() + BlockManager.Instance.BlockPixelWidth)) ? "block0: " + BlockManager.Instance.block0.GameObject.name + "\n" : "block1: " + BlockManager.Instance.block1.GameObject.name + "\n");
 
         if (Input.GetKeyDown(KeyCode.T))
         {

@@ -87,7 +87,7 @@ public class Market : MonoBehaviour
 			{
 				levelsBarsGroups[i].gameObject.SetActive(false);
 				boost[i].SetActive(true);
-				boostOn[i].SetActive( c.attLevel[i] >= 5 ? true : false );
+				boostOn[i].SetActive( c.attLevel[i] >= 5 );
 			}
 			else
 				for ( int j = 0; j < 4; j ++ ) levelsBars[i,j].SetActive ( (c.attLevel[i] > j) );

@@ -159,7 +159,7 @@ public static class StorageSystem
 		// Stores the current language's SystemLanguage entry, the same string Language.Init
 		// matches against.
 		PlayerPrefs.SetString( Key.language.ToString(),
-		                      Language.Get("SystemLanguage").ToString() );
+		                      Language.Get("SystemLanguage") );
 	}
 
 	/* Sets a new rank. For now, lower is better. */

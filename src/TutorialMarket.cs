@@ -9,7 +9,7 @@ public class TutorialMarket : MonoBehaviour {
     private void Start() {
         // Input is ignored for one second so the tap that opened the tutorial can't close it.
         this.timer = Time.time+1f;
-        this.transform.SetParent(GameManager.Instance.market.transform.GetChild(0).transform, false);
+        this.transform.SetParent(GameManager.Instance.market.transform.GetChild(0), false);
 
         int attSel = Att.Speed;
         if(name.Contains("Boost")) {
