@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4: a climb, and the rules it rests on.</summary>
+/// <summary>A climb, and the rules it rests on.</summary>
 public class ClimbTests
 {
 	static float Ground(float x, float top)

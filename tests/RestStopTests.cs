@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 6: the rest stop.</summary>
+/// <summary>The rest stop.</summary>
 public class RestStopTests
 {
 	/// <summary>Climbs past the stop's 30 s cool-down, placing blocks until one holds the stop,

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 8: scenery and the spare components.</summary>
+/// <summary>Scenery and the spare components.</summary>
 public class SceneryTests
 {
 	[Fact]

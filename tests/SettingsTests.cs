@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 3: the settings and pause screen.</summary>
+/// <summary>The settings and pause screen.</summary>
 public class SettingsTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 5: after a death, the score screen, the upgrade shop, the next run.</summary>
+/// <summary>After a death, the score screen, the upgrade shop, the next run.</summary>
 public class ShopTests
 {
 	static Play Dead()

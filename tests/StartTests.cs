@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 and 2: the splash and the start screen.</summary>
+/// <summary>The splash and the start screen.</summary>
 public class StartTests
 {
 	[Fact]

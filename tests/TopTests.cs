@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 7: the top of the mountain.</summary>
+/// <summary>The top of the mountain.</summary>
 public class TopTests
 {
 	static Play AtTheFlag(string language)

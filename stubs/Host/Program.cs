@@ -1,5 +1,5 @@
-// The start of the headless build: loads the Splash scene and runs the typed commands of
-// DESIGN.md, "The start", one a line from standard input. It stands in for the engine's player.
+// The start of the headless build: loads the Splash scene and runs the typed commands that the
+// README lists, one a line from standard input. It stands in for the engine's player.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

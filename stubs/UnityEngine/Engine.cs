@@ -1,6 +1,6 @@
 // Stand-in for the game engine's player loop: scene roots, the scripts' messages found by name,
-// activation, Instantiate, Destroy, Invoke, coroutines, scene loads and the frame (DESIGN.md,
-// "The engine stand-in"). The console host in stubs/Host drives it.
+// activation, Instantiate, Destroy, Invoke, coroutines, scene loads and the frame. The console
+// host in stubs/Host drives it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
