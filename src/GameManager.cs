@@ -189,11 +189,11 @@ public class GameManager : MonoBehaviour
         if (Time.time > nextFps)
         {
             nextFps = Time.time + 0.5f;
-            dTime = 1 / Time.smoothDeltaTime;
+            fps = 1 / Time.smoothDeltaTime;
         }
         // Names block0 while the character is within the first block's width from the left edge,
         // and block1 otherwise.
-        DebugText.text = dTime.ToString("0") + "fps\n" + ((cObj.transform.position.x < (BlockManager.Instance.GetLeftPos() + BlockManager.Instance.BlockPixelWidth)) ? "block0: " + BlockManager.Instance.block0.GameObject.name + "\n" : "block1: " + BlockManager.Instance.block1.GameObject.name + "\n");
+        DebugText.text = fps.ToString("0") + "fps\n" + ((cObj.transform.position.x < (BlockManager.Instance.GetLeftPos() + BlockManager.Instance.BlockPixelWidth)) ? "block0: " + BlockManager.Instance.block0.GameObject.name + "\n" : "block1: " + BlockManager.Instance.block1.GameObject.name + "\n");
 
         if (Input.GetKeyDown(KeyCode.T))
         {
@@ -386,7 +386,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private Rect pauseTouchPad = new Rect(0.8F, 0.8F, 0.2F, 0.2F);
     private float nextFps = 0.1f;
-    private float dTime;
+    private float fps;
     private float debugTime;
     private Rect leftDebugButton = new Rect(0, 0.8F, 0.2F, 0.2F);
     private Rect rightDebugButton = new Rect(0.8F, 0.8F, 0.2F, 0.2F);
