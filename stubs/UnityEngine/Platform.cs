@@ -66,7 +66,6 @@ namespace UnityEngine
 
 		internal static void Clear() { SetFrame(new string[0], false, Vector3.zero, new Touch[0], 0); SetFrame(new string[0], false, Vector3.zero, new Touch[0], 0); }
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key.ToString()); }
 		public static bool GetKeyDown(KeyCode key) { return held.Contains(key.ToString()) && !wasHeld.Contains(key.ToString()); }
 		public static bool GetButton(string name) { return held.Contains(name); }
 		public static bool GetButtonDown(string name) { return held.Contains(name) && !wasHeld.Contains(name); }

@@ -35,14 +35,13 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		[NonSerialized] bool playing;
-		[NonSerialized] float simulatedTime;
 
 		public bool isPlaying { get { return playing; } }
 		public bool isStopped { get { return !playing; } }
 		public void Play() { playing = true; }
 		public void Stop() { playing = false; }
-		public void Clear() { simulatedTime = 0; }
-		public void Simulate(float t) { simulatedTime += t; }
+		public void Clear() { }
+		public void Simulate(float t) { }
 	}
 
 	public class AudioSource : Component
